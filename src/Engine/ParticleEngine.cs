@@ -34,8 +34,8 @@ namespace GestureMagic.Engine
         // Engine
         private Random random;
         /// <summary>
-        /// Shared by the updater thread and the drawing code; Update and Draw guard it with
-        /// lock(this), while Replay and ResetParticleEngine clear it without that lock.
+        /// Shared by the updater thread and the drawing code; Update, Draw, Replay and
+        /// ResetParticleEngine guard it by locking the list itself.
         /// </summary>
         private static IList particles;
         
@@ -97,8 +97,8 @@ namespace GestureMagic.Engine
         {
             // Create a random velocity in random directions
             var velx = (float)random.NextDouble() * random.Next(RANDOM_MIN, RANDOM_MAX);
-            // NextDouble is never negative, so both velocity components are zero or positive and
-            // the plume always drifts right and down.
+            // NextDouble is never negative; the direction comes from Particle.Update, which
+            // multiplies each component by -2 to 1 at every step.
             var vely = (float)random.NextDouble() * random.Next(RANDOM_MIN, RANDOM_MAX);
             
             // Starting life is random in [0, maxLife), so particles begin at different ages and do
@@ -115,7 +115,7 @@ namespace GestureMagic.Engine
             // a clear the plume takes DEFAULT_NUM_PARTICLES calls (about 50 × 6 ms) to refill.
             Particle p;
 
-            lock (this)
+            lock (particles)
             {
                 for (int i = 0; i < particles.Count; i++)
                 {
@@ -230,7 +230,7 @@ namespace GestureMagic.Engine
             SolidBrush br = new SolidBrush(Color.Black);
             double percent;
             Particle p;            
-            lock (this)
+            lock (particles)
             {
                 for (int i = 0; i < particles.Count; i++)
                 {
@@ -273,7 +273,10 @@ namespace GestureMagic.Engine
         public void Replay(IList replayStrokes, int replayDelay, Graphics g)
         {
             // Free up some memory
-            particles.Clear();
+            lock (particles)
+            {
+                particles.Clear();
+            }
             
             // Used only when invertPlume is false; otherwise replaced by the inverted plume
             // colour.
@@ -336,7 +339,10 @@ namespace GestureMagic.Engine
             }
 
             // Clear all existing particles, ready to start fresh
-            particles.Clear();
+            lock (particles)
+            {
+                particles.Clear();
+            }
         }
 
         #endregion Methods

@@ -145,8 +145,7 @@ namespace GestureMagic.Forms
 
         private void TrainButton_Click(object sender, EventArgs e)
         {
-            // A TrainingForm keeps its strokes and disposes its Graphics after one training, so
-            // each training gets a new one.
+            // Each training gets a new TrainingForm, disposed once its training is over.
             TrainingForm form = new TrainingForm();
             form.MouseClick += new MouseEventHandler(this.TrainingForm_MouseClick);
             form.Show();

@@ -61,7 +61,11 @@ namespace GestureMagic.Forms
 				
 				// All recorded points go in as one stroke. They are normalised exactly as MatchSet
 				// normalises drawn strokes.
+				// Each training makes a new gesture, so a stored one is not changed
+				trainingGesture = new GestureSet();
 				trainingGesture.Add(strokes);
+				// Add copies the points, so the next training starts with no strokes
+				strokes.Clear();
 				GestureEngine.NormalizeSize(trainingGesture);
 				GestureEngine.NormalizeSpacing(trainingGesture);
 				GestureEngine.NormalizeCentre(trainingGesture);
@@ -70,7 +74,8 @@ namespace GestureMagic.Forms
 				DialogResult r = form.ShowDialog();
 				
 				//Display an error message if they gesture name already exists
-				while(GestureMagic.Persistance.GestureStorage.GetGestureByName(form.GestureName) != null){
+				//Stored names are "name (executable arguments)", so they are matched on "name ("
+				while(GestureMagic.Persistance.GestureStorage.ListOfGestures.Exists(gesture => gesture.Name.StartsWith(form.GestureName + " (", StringComparison.Ordinal))){
 					MessageBox.Show("There is already a gesture with this name - please choose another", "Gesture name already used", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					//So they can choose another name...
 					form = new NameForm();
@@ -105,6 +110,8 @@ namespace GestureMagic.Forms
 				}
 				form.Dispose();
 				g.Dispose();
+				// A new Graphics lets the same form, shown again, draw the next training
+				g = this.CreateGraphics();
             }
         }
 

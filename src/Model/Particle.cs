@@ -7,11 +7,13 @@ namespace GestureMagic.Model {
         private SerialisablePoint velocity;
         private int life;
         private Random rand;
+        // One source of seeds, so particles made within the same clock tick do not move alike
+        private static Random seeds = new Random();
         public Particle(SerialisablePoint position, SerialisablePoint velocity, int life) {
             this.position = position;
             this.velocity = velocity;
             this.life = life;
-            rand = new Random();
+            rand = new Random(seeds.Next());
         }
 
         public void Update() {

@@ -47,8 +47,11 @@ namespace GestureMagic.Persistance
 			// the writer flushes the gzip data and closes the file stream too.
 			GZipStream compressing = new GZipStream(new FileStream(saveDir+fileName, FileMode.Create), CompressionMode.Compress);
 			TextWriter w = new StreamWriter(compressing);
-			s.Serialize(w, listOfGestures);
-			w.Close();
+			try{
+				s.Serialize(w, listOfGestures);
+			}finally{
+				w.Close();
+			}
 		}
 		
 		/**This method deserialises the XML stored on the system - giving it the GestureSets, which store the strokes. 
@@ -63,8 +66,11 @@ namespace GestureMagic.Persistance
 				if(File.Exists(saveDir + fileName)){	
 					GZipStream decompressing = new GZipStream(new FileStream(saveDir + fileName, FileMode.Open), CompressionMode.Decompress);
 					TextReader r = new StreamReader(decompressing);
-					listOfGestures = (List<GestureSet>)(s.Deserialize(r));
-					r.Close();
+					try{
+						listOfGestures = (List<GestureSet>)(s.Deserialize(r));
+					}finally{
+						r.Close();
+					}
 				}else{
 					listOfGestures = new List<GestureSet>();
 				}
