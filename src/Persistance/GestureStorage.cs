@@ -14,7 +14,7 @@ namespace GestureMagic.Persistance
 		readonly static string saveDir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 		const string parentDir = "/ZalbeRa/";
         const string fileName = "/ZalbeRa/gestures.gz";
-		private static XmlSerializer s = null;
+		private static XmlSerializer serializer = null;
 		private static List<GestureSet> listOfGestures = null;
 		
         /**This method initialises the serialiser, telling it what classes it will have to serialize
@@ -22,13 +22,13 @@ namespace GestureMagic.Persistance
 		* Call this method only once!
 		**/
 		public static void Init(){
-            // Every other member relies on s and listOfGestures, which are set here; if they are
-            // used before Init, they dereference null.
+            // Every other member relies on serializer and listOfGestures, which are set here; if
+            // they are used before Init, they dereference null.
             Type listType = typeof(List<GestureSet>);
 			// Strokes are held as untyped ArrayLists of points, so these types must be declared
 			// for the serializer to write and read them.
 			Type[] extraTypes = new Type[]{typeof(ArrayList), typeof(List<SerialisablePoint>)};
-			s = new XmlSerializer(listType, extraTypes);
+			serializer = new XmlSerializer(listType, extraTypes);
 			Deserialise();
 		}
 		
@@ -48,7 +48,7 @@ namespace GestureMagic.Persistance
 			GZipStream compressing = new GZipStream(new FileStream(saveDir+fileName, FileMode.Create), CompressionMode.Compress);
 			TextWriter w = new StreamWriter(compressing);
 			try{
-				s.Serialize(w, listOfGestures);
+				serializer.Serialize(w, listOfGestures);
 			}finally{
 				w.Close();
 			}
@@ -67,7 +67,7 @@ namespace GestureMagic.Persistance
 					GZipStream decompressing = new GZipStream(new FileStream(saveDir + fileName, FileMode.Open), CompressionMode.Decompress);
 					TextReader r = new StreamReader(decompressing);
 					try{
-						listOfGestures = (List<GestureSet>)(s.Deserialize(r));
+						listOfGestures = (List<GestureSet>)(serializer.Deserialize(r));
 					}finally{
 						r.Close();
 					}
