@@ -38,8 +38,8 @@ namespace GestureMagic.Engine
             float maxx = float.MinValue;
 			float miny = float.MaxValue;
 			float maxy = float.MinValue;
-			foreach(ArrayList strok in gesture.StrokeSets){
-				foreach(SerialisablePoint p in strok){
+			foreach(ArrayList stroke in gesture.StrokeSets){
+				foreach(SerialisablePoint p in stroke){
 					if (minx > p.X)
 						minx = p.X;
 					if (miny > p.Y)
@@ -170,9 +170,9 @@ namespace GestureMagic.Engine
 		{
 			float sumx = 0.0f, sumy = 0.0f;
 			int n = 0;
-			foreach(ArrayList strok in gesture.StrokeSets){
-				n += strok.Count;
-				foreach(SerialisablePoint p in strok){
+			foreach(ArrayList stroke in gesture.StrokeSets){
+				n += stroke.Count;
+				foreach(SerialisablePoint p in stroke){
 					sumx += p.X;
 					sumy += p.Y;
 				}
@@ -182,8 +182,8 @@ namespace GestureMagic.Engine
 			sumx /= n;
 			sumy /= n;
 			
-			foreach(IList st in gesture.StrokeSets){
-				foreach(SerialisablePoint p in st){
+			foreach(IList stroke in gesture.StrokeSets){
+				foreach(SerialisablePoint p in stroke){
 					p.X -= sumx;
 					p.Y -= sumy;
 				}
