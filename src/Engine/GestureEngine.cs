@@ -107,10 +107,9 @@ namespace GestureMagic.Engine
         /// </summary>
         public static void NormalizeSpacing(GestureSet gesture)
         {
-            ArrayList newStroke = null;
             for (int i = 0; i < gesture.StrokeSets.Count; i++)
             {
-                newStroke = new ArrayList();
+                ArrayList newStroke = new ArrayList();
                 NormalizeSpacing(newStroke, (ArrayList)gesture.StrokeSets[i]);
                 gesture.StrokeSets[i] = newStroke;
             }
@@ -203,16 +202,16 @@ namespace GestureMagic.Engine
 				return -1.0f;
 
 			float sum = 0.0f;
-			for (int i = 0, j = 0; i != gesture1.Count && j != gesture2.Count; i++, j++) {
+			for (int i = 0; i != gesture1.Count; i++) {
 				IList stroke1 = (IList)gesture1[i];
 				IList stroke2 = (IList)gesture2[i];
 				
 				if (stroke1.Count != stroke2.Count)
 					return -1.0f;
 
-				for (int m = 0, n = 0; m != stroke1.Count && n != stroke2.Count; m++, n++) {
+				for (int m = 0; m != stroke1.Count; m++) {
 					SerialisablePoint p1 = (SerialisablePoint)stroke1[m];
-					SerialisablePoint p2 = (SerialisablePoint)stroke2[n];
+					SerialisablePoint p2 = (SerialisablePoint)stroke2[m];
 					sum += p1.X*p2.X + p1.Y*p2.Y;
 				}
 			}
@@ -266,7 +265,6 @@ namespace GestureMagic.Engine
 					greatest = value;
 				}
 			}
-			strokes = null;
             return greatest;
         }
     }

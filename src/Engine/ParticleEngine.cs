@@ -211,7 +211,7 @@ namespace GestureMagic.Engine
             lastY = Cursor.Position.Y - (Cursor.Current.Size.Height / 2);
 
             // Set the Centre Point to the cursor position of where the mouse WAS, not where it currently is (Also useful for replaying captures)            
-            centerPoint = new SerialisablePoint((float)lastX, (float)lastY);
+            centerPoint = new SerialisablePoint(lastX, lastY);
 
             // Draw
             Draw(g, plumeColor);

@@ -75,7 +75,7 @@ namespace GestureMagic.Forms
 				
 				//Display an error message if they gesture name already exists
 				//Stored names are "name (executable arguments)", so they are matched on "name ("
-				while(GestureMagic.Persistance.GestureStorage.ListOfGestures.Exists(gesture => gesture.Name.StartsWith(form.GestureName + " (", StringComparison.Ordinal))){
+				while(GestureStorage.ListOfGestures.Exists(gesture => gesture.Name.StartsWith(form.GestureName + " (", StringComparison.Ordinal))){
 					MessageBox.Show("There is already a gesture with this name - please choose another", "Gesture name already used", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					//So they can choose another name...
 					form = new NameForm();
