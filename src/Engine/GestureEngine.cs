@@ -237,7 +237,7 @@ namespace GestureMagic.Engine
         }
 		
 		/**
-		* This method is called from the Input Hook to let us know if the strokes that were just drawn matchSet any defined gestures
+		* This method is called from the Input Hook to let us know if the strokes that were just drawn match any defined gestures
 		* All strokes are combined into one gestureset and are normalised.
 		* All gestures are pulled from storage.
 		* The greatest match value is returned and the name of that gesture is set.
