@@ -26,7 +26,7 @@ namespace GestureMagic.Tests
 
         public void Dispose()
         {
-            form.Dispose();
+            form?.Dispose();
         }
 
         [Fact]
